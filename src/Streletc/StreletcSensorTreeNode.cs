@@ -1,0 +1,8 @@
+using Core.tree;
+
+namespace Streletc
+{
+    public class StreletcSensorTreeNode : CustomTreeNode
+    {
+    }
+}
