@@ -388,7 +388,7 @@ namespace GarreFen
 
                     exparent.Nodes.Add(node);
 
-                    if (info.Type == 0x00 && info.SubType == 0x00)
+                    if (info.LogickType == 0x00)
                     {
                         List<BaseCustomInfo> listSens = GetSensors(info.Id);
                         int sensness = 0;
@@ -461,7 +461,7 @@ namespace GarreFen
 
                      resBuilder.AppendFormat(@"<Resource id=""{0}"">{1}</Resource>", id.Value, info.Param);
 
-                     if (info.Type == 0x00 && info.SubType == 0x00)
+                     if (info.LogickType == 0x00)
                      {
                          var sensList = GetSensors(info.Id);
                          int sensness = 0;
@@ -720,13 +720,14 @@ namespace GarreFen
                         int tmp2 = index*64;
                         byte subType = *((byte*)netStruct + tmp2 + index2 + 0x12260);
 
+                        DeviceDescription deviceDescription;
                         if (type == 0x00)
                         {
-                            devicesCollection.GetErrorDeviceDescription(type, subType);
+                            deviceDescription = devicesCollection.GetErrorDeviceDescription(type, subType);
                         }
                         else
                         {
-                            devicesCollection.GetDeviceDescription(type, subType);
+                            deviceDescription = devicesCollection.GetDeviceDescription(type, subType);
                         }
 
                         string name = this.CharToString((sbyte*) PropsInMem + (tmp2 + index2)*32 + 0xa0e6);
@@ -738,6 +739,7 @@ namespace GarreFen
                         sensInfo.Number = index2;
                         sensInfo.ExpNum = index;
                         sensInfo.SensNum = index2;
+                        sensInfo.Param = SensorToString(index, index2, deviceDescription.Name);
 
                         int tmp3 = *(int*)((byte*) PropsInMem + netstructIndex + tmp);
 

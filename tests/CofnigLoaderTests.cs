@@ -2,6 +2,9 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Windows.Forms;
+using System.Xml;
+using Core.tree;
 using GarreFen;
 using Streletc;
 using Xunit;
@@ -174,6 +177,50 @@ namespace Tests
 
                 Assert.Equal("Окно", sensors[1].Name);
                 Assert.Null(sensors[1].AdditionalStreletcParams);
+            }
+        }
+
+        [Fact]
+        public void GetNodeShowsSensorsUnderTheirExpanders()
+        {
+            SetExpander(0, 0, "Склад");
+            SetExpander(1, 0, "");
+            SetSensor(1, 2, 3, 5, "Дверь", 0);
+            using (CofnigLoader loader = Open())
+            {
+                TreeNode root = loader.GetNode();
+                Assert.Equal("РРОП-И", root.Text);
+                Assert.Equal(2, root.Nodes.Count);
+                Assert.Empty(root.Nodes[0].Nodes);
+
+                var sensor = (CustomTreeNode)Assert.Single(root.Nodes[1].Nodes.Cast<TreeNode>());
+                Assert.Contains("<Field Name=\"expNum\" Value=\"1\" /><Field Name=\"sensNum\" Value=\"2\" />", sensor.LoadedData);
+            }
+        }
+
+        [Fact]
+        public void SaveWritesExpandersWithTheirSensorsAndResources()
+        {
+            SetExpander(0, 0, "Склад");
+            SetExpander(1, 0, "");
+            SetSensor(0, 1, 3, 5, "Дверь", 0);
+            SetSensor(1, 2, 4, 0, "Окно", 0);
+            using (CofnigLoader loader = Open())
+            {
+                XmlDocument document = new XmlDocument();
+                document.LoadXml(loader.Save());
+
+                XmlNodeList expanders = document.SelectNodes("/Root/Items/Item");
+                Assert.Equal(new[] { "Склад", "Радиорасширитель" }, expanders.Cast<XmlElement>().Select(e => e.GetAttribute("name")));
+                var sensor = (XmlElement)expanders[1].SelectSingleNode("Item");
+                Assert.Equal("Окно", sensor.GetAttribute("name"));
+
+                var resource = document.SelectSingleNode(string.Format("/Root/Resources/Resource[@id='{0}']/Info", sensor.GetAttribute("id")));
+                Assert.Equal("2", resource.SelectSingleNode("Fields/Field[@Name='sensNum']/@Value").Value);
+                foreach (XmlElement item in document.SelectNodes("/Root/Items//Item"))
+                {
+                    Assert.NotNull(document.SelectSingleNode(string.Format("/Root/Resources/Resource[@id='{0}']/Info", item.GetAttribute("id"))));
+                }
             }
         }
     }
