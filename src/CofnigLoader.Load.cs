@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -19,14 +20,14 @@ namespace GarreFen
             if (ByteArray.Length == sizeof(NetStruct))
             {
                 PropsInMem = (NetStruct*)Marshal.AllocHGlobal(sizeof(NetStruct));
-                Marshal.Copy(ByteArray, 0, (System.IntPtr)PropsInMem, ByteArray.Length);
+                Marshal.Copy(ByteArray, 0, (IntPtr)PropsInMem, ByteArray.Length);
                 isCorrect = true;
             }
         }
 
         private void delete(void* pointer)
         {
-            Marshal.FreeHGlobal((System.IntPtr)pointer);
+            Marshal.FreeHGlobal((IntPtr)pointer);
         }
 
         private void delete(void* pointer, uint size)
