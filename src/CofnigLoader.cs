@@ -513,9 +513,9 @@ namespace GarreFen
                                  sensness++;
                              } while (sensness < sensList.Count);
                          }
-
-                         itemBuilder.Append(item.OuterXml);
                      }
+
+                     itemBuilder.Append(item.OuterXml);
 
                      expness++;
                  } while (expness < expList.Count);
