@@ -99,9 +99,8 @@ namespace GarreFen
             pDMRouter->AntiSaturationThreshold1 = 0x22;
             pDMRouter->AntiSaturationThreshold2 = 0x22;
 
-            var props = this.PropsInMem;
-            *(double*)((byte*)props + ExpNum * 8 + 359768) = 0.0;
-            *(double*)((byte*)props + ExpNum * 8 + 360024) = 0.0;
+            *(double*)((byte*)PropsInMem + ExpNum * 8 + 359768) = 0.0;
+            *(double*)((byte*)PropsInMem + ExpNum * 8 + 360024) = 0.0;
         }
 
 
@@ -370,13 +369,12 @@ namespace GarreFen
         public TreeNode GetNode()
         {
             List<BaseCustomInfo> listExpander = this.GetExpanders();
-            int countExp = listExpander.Count;
             int expness = 0;
 
             CustomTreeNode exparent = new CustomTreeNode();
             exparent.Text = "РРОП-И";
 
-            if (0 < countExp)
+            if (0 < listExpander.Count)
             {
                 do
                 {
@@ -424,9 +422,8 @@ namespace GarreFen
              XmlDocument document = new XmlDocument();
 
              var expList = GetExpanders();
-             int count = expList.Count;
              int expness = 0;
-             if (0 < count)
+             if (0 < expList.Count)
              {
                  do
                  {
@@ -603,18 +600,16 @@ namespace GarreFen
             int typeOffset = 0x57fd8;
             while (true)
             {
-                NetStruct* pStruct2 = PropsInMem;
-
-                int flags = *(int*)((byte*)pStruct2 + expOffset + 0xa18);
+                int flags = *(int*)((byte*)PropsInMem + expOffset + 0xa18);
                 if ((flags & 0x00000400) != 0)
                 {
                     int logick = flags >> 0x13 & 0x03;
                     if (logick <= 1)
                     {
                         int type = 0x40 + (logick);
-                        int subType = (byte)(*(int*)((byte*)pStruct2 + typeOffset) >> 4);
+                        int subType = (byte)(*(int*)((byte*)PropsInMem + typeOffset) >> 4);
 
-                        sbyte* pNameStr = (sbyte*)pStruct2 + nameOffset + 0xa0e6;
+                        sbyte* pNameStr = (sbyte*)PropsInMem + nameOffset + 0xa0e6;
                         string name = this.CharToString(pNameStr);
 
                         DeviceDescription deviceDescription =
@@ -659,20 +654,16 @@ namespace GarreFen
             int nameOffset = 0;
             do
             {
-                NetStruct* pStruct2 = PropsInMem;
-                if ((*(int*)((byte*)pStruct2 + routerOffset + 0x57ba0) & 0x00002000) != 0)
+                if ((*(int*)((byte*)PropsInMem + routerOffset + 0x57ba0) & 0x00002000) != 0)
                 {
-                    sbyte* pNameStr = (sbyte*)pStruct2 + nameOffset + 0x58058;
+                    sbyte* pNameStr = (sbyte*)PropsInMem + nameOffset + 0x58058;
                     string name = this.CharToString(pNameStr);
                     DeviceDescription deviceDescription = this.devicesCollection.GetDeviceDescription(0x00, 0x01);
-
-                    string text = deviceDescription.Name;
-                    string desc = deviceDescription.Description;
 
                     var inf = (BaseStreletcInfo)DevFactory.Instance.GetCustomInfoByTypeSubType(0x00, 0x01, false);
                     inf.Number = index;
 
-                    inf.Param = ExpanderToString(index, text);
+                    inf.Param = ExpanderToString(index, deviceDescription.Name);
                     inf.LogickType = 0x01;
 
                     if (0 < name.Length)
@@ -710,15 +701,14 @@ namespace GarreFen
 
                 do
                 {
-                    NetStruct* netStruct = PropsInMem;
-                    var tmp1 = *(uint*)((byte*)netStruct + netstructIndex + tmp);
+                    var tmp1 = *(uint*)((byte*)PropsInMem + netstructIndex + tmp);
 
                     if ((tmp1 & 0x00000040) != 0)
                     {
                         byte type = (byte) ((tmp1 >> 9) & 0x1f);
 
                         int tmp2 = index*64;
-                        byte subType = *((byte*)netStruct + tmp2 + index2 + 0x12260);
+                        byte subType = *((byte*)PropsInMem + tmp2 + index2 + 0x12260);
 
                         DeviceDescription deviceDescription;
                         if (type == 0x00)
@@ -802,10 +792,8 @@ namespace GarreFen
         {
             ConfigInfo retval = new ConfigInfo();
 
-            NetStruct* netStruct = PropsInMem;
-
-            int systemCode = *((byte*)netStruct + 77) << 0x08 |
-                    *((byte*)netStruct + 76);
+            int systemCode = *((byte*)PropsInMem + 77) << 0x08 |
+                    *((byte*)PropsInMem + 76);
             retval.SystemCode = systemCode;
 
             int retChannel = (int)(*(uint*)((byte*)PropsInMem + 4) >> 0x02 & 0x1f);

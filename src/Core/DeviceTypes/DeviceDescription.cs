@@ -5,7 +5,6 @@ namespace Core.DeviceTypes
         public int Type { get; set; }
         public int SubType { get; set; }
         public string Name { get; set; }
-        public string Description { get; set; }
         public string DefaultIcon { get; set; }
     }
 }

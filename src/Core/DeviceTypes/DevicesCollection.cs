@@ -11,7 +11,6 @@ namespace Core.DeviceTypes
                 Type = 0x40,
                 SubType = 0x00,
                 Name = "Радиорасширитель",
-                Description = "Радиорасширитель РРОП-И",
                 DefaultIcon = "StreletcExpander"
             },
             new DeviceDescription
@@ -19,7 +18,6 @@ namespace Core.DeviceTypes
                 Type = 0x00,
                 SubType = 0x01,
                 Name = "Ретранслятор",
-                Description = "Ретранслятор РРОП-И",
                 DefaultIcon = "StreletcRouter"
             }
         };
@@ -43,7 +41,6 @@ namespace Core.DeviceTypes
             description.Type = type;
             description.SubType = subType;
             description.Name = string.Format("Неизвестное устройство (тип {0}, подтип {1})", type, subType);
-            description.Description = "Неверное или неизвестное устройство";
             description.DefaultIcon = "Error";
             return description;
         }
