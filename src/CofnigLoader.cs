@@ -153,22 +153,22 @@ namespace GarreFen
             AddField(xmlWriter, "expNum", string.Format("{0}",ExpNum));
             AddField(xmlWriter, "sensNum", string.Format("{0}",SensNum));
 
-            var tmp1 = (SensNum + 6) * 16;
-            var tmp2 = ExpNum * 2508;
+            var sensOffset = (SensNum + 6) * 16;
+            var expOffset = ExpNum * 2508;
 
-            AddField(xmlWriter, "sensAddr", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp2 + tmp1) &
+            AddField(xmlWriter, "sensAddr", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + sensOffset) &
                 0x3f));
 
-            AddField(xmlWriter, "needRadioProgramming", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp2 + tmp1) >> 0x08 &
+            AddField(xmlWriter, "needRadioProgramming", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + sensOffset) >> 0x08 &
                                                                               0x01));
 
-            AddField(xmlWriter, "streletcPartition", string.Format("{0}", (*(uint*)((byte*)PropsInMem + tmp2 + tmp1) >> 0x0e & 0x0f) + 0x01));
-            AddField(xmlWriter, "checkupPeriod", string.Format("{0}",*(uint*)((byte*)PropsInMem + tmp2 + tmp1) >> 0x12 & 0x03));
-            AddField(xmlWriter, "checkupExist", string.Format("{0}",*(uint*)((byte*)PropsInMem + tmp2 + tmp1) >> 0x14 & 0x01));
+            AddField(xmlWriter, "streletcPartition", string.Format("{0}", (*(uint*)((byte*)PropsInMem + expOffset + sensOffset) >> 0x0e & 0x0f) + 0x01));
+            AddField(xmlWriter, "checkupPeriod", string.Format("{0}",*(uint*)((byte*)PropsInMem + expOffset + sensOffset) >> 0x12 & 0x03));
+            AddField(xmlWriter, "checkupExist", string.Format("{0}",*(uint*)((byte*)PropsInMem + expOffset + sensOffset) >> 0x14 & 0x01));
 
             AddField(xmlWriter, "number", string.Format("{0}",SensNum));
 
-            AddField(xmlWriter, "type", string.Format("{0}",*(uint*)((byte*)PropsInMem + tmp2 + tmp1) >> 0x09 & 0x1f));
+            AddField(xmlWriter, "type", string.Format("{0}",*(uint*)((byte*)PropsInMem + expOffset + sensOffset) >> 0x09 & 0x1f));
 
             AddField(xmlWriter, "subType", string.Format("{0}", *((byte*)PropsInMem + ExpNum * 64 + SensNum + 74336)));
             
@@ -196,22 +196,22 @@ namespace GarreFen
 
             AddField(xmlWriter,"expNum",string.Format("{0}",ExpNum));
 
-            int tmp = ExpNum * 2508;
+            int expOffset = ExpNum * 2508;
 
-            AddField(xmlWriter, "checkupPeriod", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp + 2584) >> 0x0d &
+            AddField(xmlWriter, "checkupPeriod", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + 2584) >> 0x0d &
                 0x03));
 
-            AddField(xmlWriter, "checkupTime", string.Format("{0}",*(uint*)((byte*)PropsInMem + tmp + 2584) >> 0x0b &
+            AddField(xmlWriter, "checkupTime", string.Format("{0}",*(uint*)((byte*)PropsInMem + expOffset + 2584) >> 0x0b &
                 0x03));
 
-            AddField(xmlWriter, "armImpossibleOnFaults", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp + 2584) >> 0x12 &
+            AddField(xmlWriter, "armImpossibleOnFaults", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + 2584) >> 0x12 &
                                                                               0x01));
 
-            AddField(xmlWriter, "armImpossibleOnTampers", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp + 2584) >> 0x11 &
+            AddField(xmlWriter, "armImpossibleOnTampers", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + 2584) >> 0x11 &
                                                                                0x01));
 
 
-            AddField(xmlWriter,"changePassword", string.Format("{0}", *(uint*)((byte*)PropsInMem + tmp + 92) &
+            AddField(xmlWriter,"changePassword", string.Format("{0}", *(uint*)((byte*)PropsInMem + expOffset + 92) &
                 0x01));
 
             AddField(xmlWriter, "number", string.Format("{0}",ExpNum));
