@@ -545,31 +545,31 @@ namespace GarreFen
 
                 while (true)
                 {
-                    Streletc.StreletcPartition.Info iifst = (Streletc.StreletcPartition.Info)DevFactory.Instance.GetCustomInfoByKey("Локальный раздел");
-                    iifst.Number = count + 1;
-                    iifst.DeviceNumber = deviceNumber;
-                    iifst.Name = CharToString((sbyte*)PropsInMem + nameOffset);
+                    Streletc.StreletcPartition.Info partition = (Streletc.StreletcPartition.Info)DevFactory.Instance.GetCustomInfoByKey("Локальный раздел");
+                    partition.Number = count + 1;
+                    partition.DeviceNumber = deviceNumber;
+                    partition.Name = CharToString((sbyte*)PropsInMem + nameOffset);
 
-                    iifst.OffDelay = (byte)(*(uint*)((byte*)PropsInMem + deviceOffset + count * 8 + 0x464) & 0x0f);
-                    iifst.OnDelay = (byte)(*(uint*)((byte*)PropsInMem + deviceOffset + count * 8 + 0x464) >> 0x04 & 0x0f);
-                    iifst.AutoOn = *((byte*)PropsInMem + partitionOffset + count + 0x12146);
-                    iifst.AutoArmEnable = false;
+                    partition.OffDelay = (byte)(*(uint*)((byte*)PropsInMem + deviceOffset + count * 8 + 0x464) & 0x0f);
+                    partition.OnDelay = (byte)(*(uint*)((byte*)PropsInMem + deviceOffset + count * 8 + 0x464) >> 0x04 & 0x0f);
+                    partition.AutoOn = *((byte*)PropsInMem + partitionOffset + count + 0x12146);
+                    partition.AutoArmEnable = false;
 
-                    int tmp1 = *(ushort*)((byte*)PropsInMem + autoArmOffset);
-                    if ((tmp1 & (0x01 << count)) > 0)
+                    int autoArmMask = *(ushort*)((byte*)PropsInMem + autoArmOffset);
+                    if ((autoArmMask & (0x01 << count)) > 0)
                     {
-                        iifst.AutoArmEnable = true;
+                        partition.AutoArmEnable = true;
                     }
-                    iifst.AutoReset = *((byte*)PropsInMem + partitionOffset + count + 0x57ed8);
+                    partition.AutoReset = *((byte*)PropsInMem + partitionOffset + count + 0x57ed8);
 
-                    int tmp = *(ushort*)((byte*)PropsInMem + 0x12246);
+                    int automaticCheckMask = *(ushort*)((byte*)PropsInMem + 0x12246);
 
-                    if ((tmp & deviceMask) > 0)
+                    if ((automaticCheckMask & deviceMask) > 0)
                     {
-                        iifst.AutomaticCheck = true;
+                        partition.AutomaticCheck = true;
                     }
 
-                    listParts.Add(iifst);
+                    listParts.Add(partition);
 
                     count++;
                     nameOffset = nameOffset + 0x10;
